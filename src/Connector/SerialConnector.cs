@@ -83,6 +83,17 @@ namespace Connector
                         // mSerial_DataReceived discards data while mConnected is false.
                         mConnected = true;
                         mSerial.DataReceived += mSerial_DataReceived;
+                        // Mono's SerialPort never raises DataReceived, so there the port is polled.
+                        if (Type.GetType("Mono.Runtime") != null)
+                            Task.Factory.StartNew(() =>
+                            {
+                                while (mConnected)
+                                {
+                                    if (mSerial.BytesToRead > 0)
+                                        mSerial_DataReceived(mSerial, null);
+                                    Thread.Sleep(10);
+                                }
+                            }, TaskCreationOptions.LongRunning);
 
                         // Checks every 3 s whether the port is still open, so an unplugged adapter
                         // leads to a disconnect.
