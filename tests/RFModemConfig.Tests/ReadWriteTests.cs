@@ -21,10 +21,7 @@ namespace RFModemConfig.Tests
         /// </summary>
         internal static ScriptedConnector ReadE22(MainForm form)
         {
-            var modem = new ScriptedConnector();
-            modem.Replies.Enqueue(Ui.Ascii("E22-400T22S\r\n\0"));
-            modem.Replies.Enqueue(Ui.Ascii("FW-1.4\r\n\0"));
-            modem.Replies.Enqueue(Join(new byte[] { 0xC1, 0x00, 0x07 }, E22Registers));
+            var modem = new ScriptedConnector(Ui.Ascii("E22-400T22S\r\n\0"), Ui.Ascii("FW-1.4\r\n\0"), Join(new byte[] { 0xC1, 0x00, 0x07 }, E22Registers));
             modem.ConnectTo(form);
             Ui.Click(form, "btnRead");
             Ui.WaitFor(() => Ui.Text(form, "lblRead") == "<OK>");
@@ -49,9 +46,7 @@ namespace RFModemConfig.Tests
         {
             Ui.With("PRIROTEC RF-2400M", form =>
             {
-                var modem = new ScriptedConnector();
-                modem.Replies.Enqueue(E28Id);
-                modem.Replies.Enqueue(new byte[] { 0xC0, 0x01, 0x03, 0x54, 30, 0x83 });
+                var modem = new ScriptedConnector(E28Id, new byte[] { 0xC0, 0x01, 0x03, 0x54, 30, 0x83 });
                 modem.ConnectTo(form);
                 Ui.Click(form, "btnRead");
                 Ui.WaitFor(() => Ui.Text(form, "lblRead") == "<OK>");
@@ -79,8 +74,7 @@ namespace RFModemConfig.Tests
         {
             Ui.With("PRIROTEC RF-433M", form =>
             {
-                var modem = new ScriptedConnector();
-                modem.Replies.Enqueue(Ui.Ascii("E22-900T30S\r\n\0"));
+                var modem = new ScriptedConnector(Ui.Ascii("E22-900T30S\r\n\0"));
                 modem.ConnectTo(form);
                 Ui.Click(form, "btnRead");
                 Ui.WaitFor(() => Ui.Text(form, "lblRead") == "PRIROTEC RF-868L");
@@ -95,9 +89,7 @@ namespace RFModemConfig.Tests
             Ui.With("PRIROTEC RF-433M", form =>
             {
                 var registers = new byte[] { 0x12, 0x34, 0x07, 0x94, 0x81, 0x18, 0x03 };
-                var modem = new ScriptedConnector();
-                modem.Replies.Enqueue(Ui.Ascii("E22-400T22S\r\n\0"));
-                modem.Replies.Enqueue(Join(new byte[] { 0xC1, 0x00, 0x07 }, registers));
+                var modem = new ScriptedConnector(Ui.Ascii("E22-400T22S\r\n\0"), Join(new byte[] { 0xC1, 0x00, 0x07 }, registers));
                 modem.ConnectTo(form);
                 Ui.Find<TextBox>(form, "tbAddress").Text = "4660";
                 Ui.Choose(form, "cbNetId", "7");
@@ -119,9 +111,7 @@ namespace RFModemConfig.Tests
             Ui.With("PRIROTEC RF-2400M", form =>
             {
                 var registers = new byte[] { 0x00, 0x05, 0x9F, 0x03, 0x81 };
-                var modem = new ScriptedConnector();
-                modem.Replies.Enqueue(E28Id);
-                modem.Replies.Enqueue(Join(new byte[] { 0xC0 }, registers));
+                var modem = new ScriptedConnector(E28Id, Join(new byte[] { 0xC0 }, registers));
                 modem.ConnectTo(form);
                 Ui.Find<TextBox>(form, "tbAddress").Text = "5";
                 Ui.Choose(form, "cbParity", "8E1");

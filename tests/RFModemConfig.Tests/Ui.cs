@@ -84,7 +84,12 @@ namespace RFModemConfig.Tests
     class ScriptedConnector : IConnector
     {
         public readonly List<byte[]> Sent = new List<byte[]>();
-        public readonly Queue<byte[]> Replies = new Queue<byte[]>();
+        public readonly Queue<byte[]> Replies;
+
+        public ScriptedConnector(params byte[][] replies)
+        {
+            Replies = new Queue<byte[]>(replies);
+        }
 
         public int TimeoutBeforeSend { set { } }
         public event EventHandler<EventArgs> Disconnected { add { } remove { } }
