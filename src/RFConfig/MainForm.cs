@@ -127,12 +127,12 @@ namespace RFConfig
         private void ProcessFrame(BaseFrame baseFrame)
         {
             var binder = ConnectionBinder.Instance;
-            var frame = baseFrame as DevSettingRWFrame;
-            if (frame == null)
+            if (baseFrame.FrameId == BaseFrame.FrameType.NoAnswer)
             {
                 GlobalParam.SetStatus(binder.btnProcess, binder.lblStatus, GlobalParam.Status.NoAnswer);
                 return;
             }
+            var frame = (DevSettingRWFrame)baseFrame;
 
             var parameters = rfConfigMap.parametersRW;
             bool isE22 = RFConfigMap.CheckE22(rfConfigMap.modemType);
