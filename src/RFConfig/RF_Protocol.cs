@@ -68,16 +68,16 @@ namespace RFConfig
                             break;
                         }
                         // The third byte counts the payload after a 3-byte header; for example
-                        // 0x09 there means a 12-byte frame. m_length is at least 3, so the check
-                        // below always passes.
+                        // 0x09 there means a 12-byte frame, and 0x00 a header-only frame that is
+                        // complete at once.
                         m_length = 3 + m_data[2];
-                        if (m_length > 0)
+                        if (m_length > 3)
                             m_gs = guard_state.STATE_FRAME;
+                        else
+                            Flush();
                         break;
                     case guard_state.STATE_FRAME:
                         m_data.Add(by);
-                        // A payload length of 0 still moves to this state, so the frame is emitted
-                        // only when the following byte arrives.
                         if (m_data.Count() < m_length)
                         {
                             break;
@@ -127,8 +127,8 @@ namespace RFConfig
             try
             {
                 // Reset happens after parsing but before the callback, so a handler may change
-                // CurrentCmd and start a new exchange on a clean buffer. If Parse throws, Reset is
-                // skipped and the bytes stay buffered.
+                // CurrentCmd and start a new exchange on a clean buffer. If Parse throws, the bytes
+                // are dropped too.
                 var frame = BaseFrame.Parse(m_data.ToArray(), CurrentCmd);
                 Reset();
                 if (frame != null)
@@ -139,6 +139,7 @@ namespace RFConfig
             catch (Exception e)
             {
                 Console.Write(e.Message + " " + e.StackTrace);
+                Reset();
             }
         }
 

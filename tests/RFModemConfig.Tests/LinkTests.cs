@@ -114,6 +114,8 @@ namespace RFModemConfig.Tests
             Assert.Empty(frames);
             protocol.Analyze(new byte[] { 3, 4, 5, 6, 7, 0xC1, 0x00 });
             Assert.Equal(new byte[] { 0xC1, 0x00, 0x07, 1, 2, 3, 4, 5, 6, 7 }, Assert.Single(frames).Value);
+            protocol.Analyze(new byte[] { 0x00, 0xC1, 0x00, 0x01, 9 });
+            Assert.Equal(new byte[] { 0xC1, 0x00, 0x01, 9 }, frames[1].Value);
         }
     }
 }
