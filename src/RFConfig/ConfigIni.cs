@@ -284,10 +284,9 @@ namespace RFConfig
             else
             {
                 bool isE22 = RFConfigMap.CheckE22(rfConfigMap.modemType);
-                // E22 files are named by NetID, others by Channel; for example 433-5-1 under the
-                // cfg folder relative to the working directory.
+                // E22 files are named by NetID, others by Channel; for example 433-5-1 in ConfigPath.
                 var netirNetWork = (isE22 ? rfConfigMap.parametersRW.parametersE22.NetID : rfConfigMap.parametersRW.Channel);
-                return string.Format(@".\cfg\{0}", string.Format("{0}-{1}-{2}", RFConfigMap.GetFreq(rfConfigMap.modemType), netirNetWork, rfConfigMap.parametersRW.Address));
+                return Path.Combine(ConfigPath, string.Format("{0}-{1}-{2}", RFConfigMap.GetFreq(rfConfigMap.modemType), netirNetWork, rfConfigMap.parametersRW.Address));
             }
         }
     }

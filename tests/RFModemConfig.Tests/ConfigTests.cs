@@ -28,13 +28,13 @@ namespace RFModemConfig.Tests
             Assert.Single(Regex.Matches(text, @";\*\*\*\*\* Channel Description \*\*\*\*"));
             Assert.Contains(";  24 = 434.125 МГц - 24", text);
             Assert.DoesNotContain("ParametersE28", text);
-            Assert.Equal(@".\cfg\433-5-258", ConfigIni.GetCfgPath(map, null));
+            Assert.Equal(Path.Combine(ConfigIni.ConfigPath, "433-5-258"), ConfigIni.GetCfgPath(map, null));
 
             var e28 = new RFConfigMap(RFConfigMap.ModemType.E28_2G4T12S);
             e28.parametersRW.parametersE28.TransmissionMode = 1;
             ConfigIni.Save(e28, "save28.ini");
             Assert.Matches(@"\[ParametersE28\][^\[]*TransmissionMode = 1", File.ReadAllText("save28.ini"));
-            Assert.Equal(@".\cfg\2400-25-65535", ConfigIni.GetCfgPath(e28, null));
+            Assert.Equal(Path.Combine(ConfigIni.ConfigPath, "2400-25-65535"), ConfigIni.GetCfgPath(e28, null));
         }
 
         [Fact]
