@@ -142,10 +142,10 @@ namespace Connector
                     data = new byte[mSerial.BytesToRead];
                     readCount = mSerial.Read(data, 0, data.Length);
                 }
-                // A short read is dropped, so only complete buffers are passed on.
-                if (readCount > 0 && readCount == data.Length)
+                // A short read passes on only the bytes it read.
+                if (readCount > 0)
                     if (this.DataReceived != null)
-                        DataReceived(this, new ReadOnlyEventArgs<byte[]>(data));
+                        DataReceived(this, new ReadOnlyEventArgs<byte[]>(data.Take(readCount).ToArray()));
             }
             catch (Exception)
             {
