@@ -52,10 +52,10 @@ namespace Util
             byte[ ] bytes = new byte[hexString.Length / 2];
             for (int i = 0; i < hexString.Length; i += 2)
             {
-                // Letters beyond F give values above 0xF and characters below '0' give negatives,
-                // which the next check rejects.
-                int currentMSB = hexString[i] <= '9' ? hexString[i] - '0' : hexString[i] - 'A' + 10;
-                int currentLSB = hexString[i + 1] <= '9' ? hexString[i + 1] - '0' : hexString[i + 1] - 'A' + 10;
+                // Letters beyond F give values above 0xF and characters below '0' or between '9'
+                // and 'A' give negatives, which the next check rejects.
+                int currentMSB = hexString[i] <= '9' ? hexString[i] - '0' : hexString[i] >= 'A' ? hexString[i] - 'A' + 10 : -1;
+                int currentLSB = hexString[i + 1] <= '9' ? hexString[i + 1] - '0' : hexString[i + 1] >= 'A' ? hexString[i + 1] - 'A' + 10 : -1;
                 if (currentMSB < 0 || currentLSB < 0 || currentMSB > 0xF || currentLSB > 0xF)
                 {
                     throw new FormatException("An invalid digit was encountered. Valid hexadecimal digits are 0-9 and A-F.");
@@ -96,13 +96,14 @@ namespace Util
                 {
                     if (symbol)
                     {
-                        // Pads a short last line to the column where the text part of a full line
+                        // Pads a short line to the column where the text part of a full line
                         // starts: 3 chars per missing byte plus 6, e.g. 10 bytes shown gives 24
-                        // spaces.
-                        int indent = (15 - (i % 16)) * 3 + 6;
+                        // spaces. A first line that starts at startIndex shows no bytes before it.
+                        int skipped = Math.Max(startIndex - (i - (i % 16)), 0);
+                        int indent = (15 - (i % 16) + skipped) * 3 + 6;
                         while (indent-- != 0) sb.Append(' ');
 
-                        for (int j = i - (i % 16); j <= i; j++)
+                        for (int j = i - (i % 16) + skipped; j <= i; j++)
                             sb.Append((char)(((data[ j ] >= 32)) ? (char)data[ j ] : '.'));
                     }
 
