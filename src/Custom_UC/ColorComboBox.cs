@@ -31,15 +31,17 @@ namespace Custom_UC
             Color BackColor = (e.State & DrawItemState.Selected) == DrawItemState.Selected ? HighlightBackColor : this.BackColor;
             Color FontColor = (e.State & DrawItemState.Selected) == DrawItemState.Selected ? HighlightFontColor : this.ForeColor;
 
-            e.Graphics.FillRectangle(new SolidBrush(BackColor), e.Bounds);
+            using (var backBrush = new SolidBrush(BackColor))
+                e.Graphics.FillRectangle(backBrush, e.Bounds);
 
             var text = Items[e.Index].ToString();
 
             // Matching is by exact display text of the item.
             var isBold = BoldList == null ? false : BoldList.Contains(text);
-            // A new Font and brushes are created on every item draw.
-            var f = new Font(e.Font, isBold ? FontStyle.Bold : FontStyle.Regular);
-            e.Graphics.DrawString(text, f, new SolidBrush(FontColor), new Point(e.Bounds.X + 1, e.Bounds.Y + 1));
+            // A new Font and brushes are created on every item draw and disposed after it.
+            using (var f = new Font(e.Font, isBold ? FontStyle.Bold : FontStyle.Regular))
+            using (var fontBrush = new SolidBrush(FontColor))
+                e.Graphics.DrawString(text, f, fontBrush, new Point(e.Bounds.X + 1, e.Bounds.Y + 1));
             e.DrawFocusRectangle();
         }
     }
