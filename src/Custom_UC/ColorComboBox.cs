@@ -28,10 +28,10 @@ namespace Custom_UC
             // The edit area may be drawn with index -1, which has no item to paint.
             if (e.Index < 0) return;
 
-            Color BackColor = (e.State & DrawItemState.Selected) == DrawItemState.Selected ? HighlightBackColor : this.BackColor;
-            Color FontColor = (e.State & DrawItemState.Selected) == DrawItemState.Selected ? HighlightFontColor : this.ForeColor;
+            Color backColor = (e.State & DrawItemState.Selected) == DrawItemState.Selected ? HighlightBackColor : this.BackColor;
+            Color fontColor = (e.State & DrawItemState.Selected) == DrawItemState.Selected ? HighlightFontColor : this.ForeColor;
 
-            using (var backBrush = new SolidBrush(BackColor))
+            using (var backBrush = new SolidBrush(backColor))
                 e.Graphics.FillRectangle(backBrush, e.Bounds);
 
             var text = Items[e.Index].ToString();
@@ -40,7 +40,7 @@ namespace Custom_UC
             var isBold = BoldList == null ? false : BoldList.Contains(text);
             // A new Font and brushes are created on every item draw and disposed after it.
             using (var f = new Font(e.Font, isBold ? FontStyle.Bold : FontStyle.Regular))
-            using (var fontBrush = new SolidBrush(FontColor))
+            using (var fontBrush = new SolidBrush(fontColor))
                 e.Graphics.DrawString(text, f, fontBrush, new Point(e.Bounds.X + 1, e.Bounds.Y + 1));
             e.DrawFocusRectangle();
         }

@@ -13,7 +13,7 @@ namespace Custom_UC
     {
         int MinValue { get; }     
         int MaxValue { get; }     
-        int Stap { get; }         
+        int Step { get; }         
         /// <summary>
         /// convert value to string
         /// </summary>

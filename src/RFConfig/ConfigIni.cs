@@ -285,8 +285,8 @@ namespace RFConfig
             {
                 bool isE22 = RFConfigMap.CheckE22(rfConfigMap.modemType);
                 // E22 files are named by NetID, others by Channel; for example 433-5-1 in ConfigPath.
-                var netirNetWork = (isE22 ? rfConfigMap.parametersRW.parametersE22.NetID : rfConfigMap.parametersRW.Channel);
-                return Path.Combine(ConfigPath, string.Format("{0}-{1}-{2}", RFConfigMap.GetFreq(rfConfigMap.modemType), netirNetWork, rfConfigMap.parametersRW.Address));
+                var netIdOrChannel = (isE22 ? rfConfigMap.parametersRW.parametersE22.NetID : rfConfigMap.parametersRW.Channel);
+                return Path.Combine(ConfigPath, string.Format("{0}-{1}-{2}", RFConfigMap.GetFreq(rfConfigMap.modemType), netIdOrChannel, rfConfigMap.parametersRW.Address));
             }
         }
     }

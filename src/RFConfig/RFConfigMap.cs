@@ -327,17 +327,14 @@ namespace RFConfig
 		/// <summary>
 		/// Only one selectable channel per E22 band is offered, and it is also the recommended one.
 		/// </summary>
-		public static List<string> ChannelE22_Recommend_List = new List<string>() { Channel_E22_400_List[24] };
+		public static List<string> ChannelE22_400_Recommend_List = new List<string>() { Channel_E22_400_List[24] };
 
 		//E22_900T22S - E22_900T30S
 		public static Dictionary<byte, string> Channel_E22_900_List = new Dictionary<byte, string>()
         {
 			{19, "19 = 869.125 МГц"},  
         };
-		/// <summary>
-		/// Used by GetChannelRecommendList for the 900 MHz E22 models despite the E28 in its name.
-		/// </summary>
-		public static List<string> ChannelE28_Recommend_List = new List<string>() { Channel_E22_900_List[19] };
+		public static List<string> ChannelE22_900_Recommend_List = new List<string>() { Channel_E22_900_List[19] };
 				
 		/// <summary>
 		/// The usable channel range for E28 depends on air data rate, and for the adaptive rate
@@ -450,10 +447,10 @@ namespace RFConfig
 			{
 				case ModemType.E22_400T22S:
 				case ModemType.E22_400T33S:
-					return ChannelE22_Recommend_List;
+					return ChannelE22_400_Recommend_List;
 				case ModemType.E22_900T22S:
 				case ModemType.E22_900T30S:
-					return ChannelE28_Recommend_List;
+					return ChannelE22_900_Recommend_List;
 			}
 			return Channel_E28_Recommend_List(values, airDataRate, baudrate);
 		}
