@@ -31,9 +31,9 @@ namespace Util
         /// <summary>
         /// Loaded once when the class is first used and shared by all callers.
         /// </summary>
-        public static Image ImageCircleGreen = (Image)RFModemConfig.Properties.Resources.circle_green;
-        public static Image ImageCircleYellow = (Image)RFModemConfig.Properties.Resources.circle_yellow;
-        public static Image ImageCircleRed = (Image)RFModemConfig.Properties.Resources.circle_red;
+        public static Image ImageCircleGreen = RFModemConfig.Properties.Resources.circle_green;
+        public static Image ImageCircleYellow = RFModemConfig.Properties.Resources.circle_yellow;
+        public static Image ImageCircleRed = RFModemConfig.Properties.Resources.circle_red;
         
         public const string NoDataMessage = "<??>";
         public const string SuccessMessage = "<OK>";

@@ -23,10 +23,8 @@ namespace Util
             (EventHandler<TEventArgs> e, object sender, TEventArgs a)
             where TEventArgs : EventArgs
         {
-            // Copying to a local keeps the null check and the loop on the same delegate list.
-            var handler = e;
-            if (handler != null)
-                foreach (EventHandler<TEventArgs> @delegate in handler.GetInvocationList())
+            if (e != null)
+                foreach (EventHandler<TEventArgs> @delegate in e.GetInvocationList())
                     try
                     {
                         if (@delegate.Target is ISynchronizeInvoke synch && synch.InvokeRequired)

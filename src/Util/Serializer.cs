@@ -18,8 +18,7 @@ namespace Util
         internal static T Deserialize<T>(string fileName)
         {
             string fileText = File.ReadAllText(fileName);
-            T st = JsonConvert.DeserializeObject<T>(fileText);
-            return st;
+            return JsonConvert.DeserializeObject<T>(fileText);
         }
 
         /// <summary>

@@ -61,8 +61,7 @@ namespace Util
                     throw new FormatException("An invalid digit was encountered. Valid hexadecimal digits are 0-9 and A-F.");
                 }
 
-                var b = (byte)((currentMSB << 4) | (currentLSB & 0xF));
-                bytes[i / 2] = b;
+                bytes[i / 2] = (byte)((currentMSB << 4) | (currentLSB & 0xF));
             }
 
             return bytes;
@@ -104,7 +103,7 @@ namespace Util
                         while (indent-- != 0) sb.Append(' ');
 
                         for (int j = i - (i % 16) + skipped; j <= i; j++)
-                            sb.Append((char)(((data[ j ] >= 32)) ? (char)data[ j ] : '.'));
+                            sb.Append(data[ j ] >= 32 ? (char)data[ j ] : '.');
                     }
 
                     sb.Append(Environment.NewLine);
@@ -129,8 +128,7 @@ namespace Util
                 formatter.Serialize(memoryStream, obj);
                 memoryStream.Position = 0;
 
-                T temp = (T)formatter.Deserialize(memoryStream);
-                return temp;
+                return (T)formatter.Deserialize(memoryStream);
             }
         }
         
