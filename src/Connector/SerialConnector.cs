@@ -49,7 +49,7 @@ namespace Connector
         {
             set
             {
-                mTicksBeforeWrite = value * 10000L;
+                mTicksBeforeWrite = value * TimeSpan.TicksPerMillisecond;
             }
         }
 
@@ -176,7 +176,7 @@ namespace Connector
                 {
                     long dt = DateTime.Now.Ticks - mLastWriteTicks;
                     if (dt < mTicksBeforeWrite)
-                        needWait = (int)((mTicksBeforeWrite - dt) / 10000);
+                        needWait = (int)((mTicksBeforeWrite - dt) / TimeSpan.TicksPerMillisecond);
                 }
             }
 
